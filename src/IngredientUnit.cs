@@ -1,0 +1,6 @@
+/// <summary>
+/// The unit of a TPFlags amount.
+/// </summary>
+public enum IngredientUnit
+{
+}

@@ -90,14 +90,14 @@ public static class Player
         touch(TouchPhase.Ended, point);
     }
 
-    private static void touch(TouchPhase phase, Vector2 position)
+    public static void touch(TouchPhase phase, Vector2 position)
     {
         Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = phase } };
         Host.runFrame(FRAME);
     }
 
     // The screen point of the visible key or button of that name.
-    private static Vector2? find(string name)
+    public static Vector2? find(string name)
     {
         foreach( GameObject gameObject in Host.scene ) {
             Key key = gameObject.GetComponent<Key>();

@@ -41,7 +41,7 @@ public static class Player
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string verb = words.Length > 0 ? words[0] : "", argument = words.Length > 1 ? words[1] : "";
         IEnumerable<string> names = verb == "tap" ? new[] { argument } : verb == "type" ? argument.Select(c => c.ToString())
-            : verb == "slide" ? words.Skip(1).Where(name => name != "-") : new string[0];
+            : verb == "slide" ? words.Skip(1).Where((name, i) => i == 0 || name != "-") : new string[0];
         string missing = names.FirstOrDefault(name => find(name) == null);
         if( missing != null ) {
             return "nothing visible is called " + missing;

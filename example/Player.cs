@@ -99,9 +99,10 @@ public static class Player
     // The screen point of the visible key or button of that name.
     public static Vector2? find(string name)
     {
+        Camera camera = Camera.main;
         foreach( GameObject gameObject in Host.scene ) {
             Key key = gameObject.GetComponent<Key>();
-            Vector3 point = Camera.main.WorldToScreenPoint(gameObject.transform.position);
+            Vector3 point = camera.WorldToScreenPoint(gameObject.transform.position);
             if( (key != null ? key.key.ToString() == name : gameObject.name == name && gameObject.GetComponent<BoxCollider>() != null) && inView(point) ) {
                 return point;
             }
@@ -118,16 +119,17 @@ public static class Player
     /// </summary>
     public static string screen()
     {
+        Camera camera = Camera.main;
         float cover = Host.scene.Select(o => o.GetComponent<Renderer>()).Where(r => r != null && r.sharedMaterial.color.a >= 0.5f)
             .Select(r => r.transform.position.z).DefaultIfEmpty(float.MaxValue).Min();
         var shown = Host.scene.Select(o => (frame: o.GetComponent<MeshFilter>()?.sharedMesh?.name, at: o.transform.position))
-            .Where(s => s.frame != null && s.at.z < cover && inView(Camera.main.WorldToScreenPoint(s.at))).OrderByDescending(s => s.at.y);
+            .Where(s => s.frame != null && s.at.z < cover && inView(camera.WorldToScreenPoint(s.at))).OrderByDescending(s => s.at.y);
         List<string> lines = new List<string>();
         foreach( var row in group(shown, s => s.at.y, 3) ) {
             lines.Add(string.Join(" ", group(row.OrderBy(s => s.at.x), s => -s.at.x, 1.5f)
                 .Select(spot => string.Join("/", spot.OrderByDescending(s => s.at.z).Select(s => s.frame)))));
         }
-        List<string> played = Camera.main.GetComponent<AudioSource>().played;
+        List<string> played = camera.GetComponent<AudioSource>().played;
         lines.Add("sounds: " + string.Join(", ", played));
         played.Clear();
         lines.Add("banner: " + AdMobAndroid.banner);

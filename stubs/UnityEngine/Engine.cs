@@ -221,8 +221,7 @@ namespace UnityEngine
                 }
             }
             destroyed.Clear();
-            Input.touches = new Touch[0];
-            Input.keysDown.Clear();
+            Input.clear();
         }
 
         /// <summary>
@@ -235,8 +234,7 @@ namespace UnityEngine
                 remove(gameObject);
             }
             destroyed.Clear();
-            Input.touches = new Touch[0];
-            Input.keysDown.Clear();
+            Input.clear();
             Application.quitCalled = false;
             PlayerPrefs.values = null;
         }

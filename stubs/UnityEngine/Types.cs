@@ -120,6 +120,12 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => touches[index];
 
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+
+        internal static void clear()
+        {
+            touches = new Touch[0];
+            keysDown.Clear();
+        }
     }
 
     /// <summary>

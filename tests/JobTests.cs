@@ -74,9 +74,7 @@ public class JobTests
     [Fact]
     public void typingAGuessChecksItAndDrawsTheNextLine()
     {
-        Game game = Play.start();
-        Play.screen("tap English");
-        Play.screen("tap Start");
+        Game game = Play.startGame();
         game.word = "tiles";
         Assert.StartsWith("grey/b grey/cursor", Play.screen("slide a b")[0]);
         Assert.StartsWith("grey/b grey/cursor", Play.screen("slide c -")[0]);
@@ -91,11 +89,9 @@ public class JobTests
     [Fact]
     public void winningAWordFliesTheStarsScoresAndShowsTheWonDialog()
     {
-        Game game = Play.start();
-        Play.screen("tap English");
-        Play.screen("tap Start");
+        Game game = Play.startGame();
         string word = game.word;
-        Play.screen("type " + string.Concat(Enumerable.Repeat(Play.missing(game), 5)));
+        Play.screen(Play.wrongLine(game));
         foreach( char letter in word ) {
             Player.tap(letter.ToString());
         }
@@ -108,7 +104,7 @@ public class JobTests
         }
         Assert.Equal(new[] { "0", "1", "2", "3", "4" }, counted);
         string[] screen = Play.screen("wait 0");
-        Assert.Equal(new[] { "wonEn", "score 1", string.Join(" ", word.Select(c => "green/" + c)), "record 1", "buttonNextUp" }, screen.Take(5));
+        Assert.Equal(new[] { "wonEn", "score 1", Play.inGreen(word), "record 1", "buttonNextUp" }, screen.Take(5));
         Assert.Equal(1, PlayerPrefs.GetInt(Preferences.RECORD_EN_KEY));
         screen = Play.screen("tap ButtonNext");
         Assert.Equal("grey/cursor grey grey grey grey star", screen[0]);
@@ -119,12 +115,12 @@ public class JobTests
     public void losingDropsAStarALineAndNextStartsANewGameFromZero()
     {
         Game game = Play.afterAWin();
-        string word = game.word, wrong = "type " + string.Concat(Enumerable.Repeat(Play.missing(game), 5));
+        string word = game.word, wrong = Play.wrongLine(game);
         for( int line = 0; line < 4; line++ ) {
             Assert.DoesNotContain("star", Play.screen(wrong)[line]);
         }
         string[] screen = Play.screen(wrong);
-        Assert.Equal(new[] { "lostEn", "score 1", string.Join(" ", word.Select(c => "green/" + c)), "record 1", "buttonNextUp" }, screen.Take(5));
+        Assert.Equal(new[] { "lostEn", "score 1", Play.inGreen(word), "record 1", "buttonNextUp" }, screen.Take(5));
         Assert.Equal("star 0 0 letterUp newWordUp", Play.screen("tap ButtonNext")[5]);
     }
 
@@ -140,7 +136,7 @@ public class JobTests
     public void aNewWordIsDealtForFourStars()
     {
         Game game = Play.afterAWin();
-        Play.screen("type " + string.Concat(Enumerable.Repeat(Play.missing(game), 5)));
+        Play.screen(Play.wrongLine(game));
         string word = game.word;
         string[] screen = Play.screen("tap NewWord");
         Assert.NotEqual(word, game.word);
@@ -151,9 +147,7 @@ public class JobTests
     [Fact]
     public void backGoesFromTheGameToTheMenuAndFromTheMenuQuits()
     {
-        Play.start();
-        Play.screen("tap English");
-        Play.screen("tap Start");
+        Play.startGame();
         Assert.Equal("titleEn", Play.screen("back")[0]);
         Assert.False(Application.quitCalled);
         Play.screen("back");
@@ -196,7 +190,7 @@ public class JobTests
         GameObject holder = new GameObject("Number");
         Number.setValue(305, game.digitPrefab, holder, Number.Alignment.Left, 1);
         Assert.Equal("305", Play.number(holder));
-        Assert.Equal(1.75f, holder.transform.GetComponentsInChildren<Transform>().Where(t => t.gameObject.tag == "Digit").Min(t => t.position.x), 3);
+        Assert.Equal(1.75f, Play.digits(holder)[0].position.x, 3);
     }
 
     [Fact]
@@ -242,9 +236,7 @@ public class JobTests
     [Fact]
     public void aDialogsCloseCallRemovesItAndTellsItsEventObject()
     {
-        Game game = Play.start();
-        Play.screen("tap English");
-        Play.screen("tap Start");
+        Game game = Play.startGame();
         Closed closed = new GameObject("Listener").AddComponent<Closed>();
         GameObject dialog = (GameObject)UnityEngine.Object.Instantiate(game.dialogWonPrefab);
         dialog.GetComponent<Dialog>().eventObject = closed.gameObject;

@@ -10,9 +10,7 @@ public class RuleTests
 {
     private static Game startWord(string word)
     {
-        Game game = Play.start();
-        Play.screen("tap English");
-        Play.screen("tap Start");
+        Game game = Play.startGame();
         game.word = word;
         return game;
     }
@@ -67,8 +65,7 @@ public class RuleTests
         Assert.Equal(new[] { -4.75f, -1.75f }, digitCentres(right));
     }
 
-    private static float[] digitCentres(GameObject holder) => holder.transform.GetComponentsInChildren<Transform>()
-        .Where(t => t.gameObject.tag == "Digit").Select(t => t.position.x).OrderBy(x => x).ToArray();
+    private static float[] digitCentres(GameObject holder) => Play.digits(holder).Select(t => t.position.x).ToArray();
 
     [Fact]
     public void preferencesKeepARecordPerLanguageAndReadAMissingLanguageAsEnglish()

@@ -27,14 +27,32 @@ public static class Play
 
     public static string[] screen(string command) => Player.command(command).Split('\n');
 
-    // The value that a number holder shows, read from its digits' frames, left to right.
-    public static string number(GameObject holder) => string.Concat(holder.transform.GetComponentsInChildren<Transform>()
-        .Where(t => t.gameObject.tag == "Digit").OrderBy(t => t.position.x).Select(t => frame(t.gameObject)));
+    // An English game with its first word dealt.
+    public static Game startGame()
+    {
+        Game game = start();
+        Player.command("tap English");
+        Player.command("tap Start");
+        return game;
+    }
+
+    // The digits of a number holder, left to right.
+    public static Transform[] digits(GameObject holder) => holder.transform.GetComponentsInChildren<Transform>()
+        .Where(t => t.gameObject.tag == "Digit").OrderBy(t => t.position.x).ToArray();
+
+    // The value that a number holder shows, read from its digits' frames.
+    public static string number(GameObject holder) => string.Concat(digits(holder).Select(t => frame(t.gameObject)));
 
     public static string frame(GameObject gameObject) => gameObject.GetComponent<MeshFilter>().sharedMesh?.name;
 
     // A letter of the keyboard that the word lacks.
     public static string missing(Game game) => "abcdefghijklmnoprstuwyz".First(c => !game.word.Contains(c)).ToString();
+
+    // A guess of five letters that the word lacks.
+    public static string wrongLine(Game game) => "type " + string.Concat(Enumerable.Repeat(missing(game), 5));
+
+    // How a dialog shows the word: a green tile and its letter for each.
+    public static string inGreen(string word) => string.Join(" ", word.Select(c => "green/" + c));
 
     public static void win(Game game) => Player.command("type " + game.word);
 
@@ -42,9 +60,7 @@ public static class Play
     // score 1, a new word.
     public static Game afterAWin()
     {
-        Game game = start();
-        Player.command("tap English");
-        Player.command("tap Start");
+        Game game = startGame();
         win(game);
         Player.command("tap ButtonNext");
         return game;

@@ -41,8 +41,8 @@ public class Number
             }
         }
 
-        // Unscaled width from getDigitWidth: "17" is 2.5 + 3.5 = 6, so Center starts at x = -3.
-        float width = getWidth( digits, digitsCount );
+        // Width from getDigitWidth times scale: "17" at scale 1 is 2.5 + 3.5 = 6, so Center starts at x = -3.
+        float width = getWidth( digits, digitsCount ) * scale;
         float x = 0;
         if( alignment == Alignment.Center ) {
             x -= width / 2f;

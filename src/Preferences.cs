@@ -35,12 +35,11 @@ public class Preferences
     }
 
     /// <summary>
-    /// A missing or unknown code gives En. On a fresh install this stores 0 under LANGUAGE_KEY, so
-    /// isLanguage() is true afterwards.
+    /// A missing or unknown code gives En. Nothing is stored, so isLanguage() is unchanged.
     /// </summary>
     public static Game.Language getLanguage()
     {
-        int languageInt = GetInt( LANGUAGE_KEY, 0 );
+        int languageInt = GetInt( LANGUAGE_KEY );
         if( languageInt == intEN ) {
             return Game.Language.En;
         }

@@ -63,6 +63,9 @@ public class RuleTests
         Number.setValue(17, game.digitPrefab, right, Number.Alignment.Right, 1);
         Assert.Equal(new[] { -1.75f, 1.25f }, digitCentres(centred));
         Assert.Equal(new[] { -4.75f, -1.75f }, digitCentres(right));
+        GameObject halved = new GameObject("Halved");
+        Number.setValue(17, game.digitPrefab, halved, Number.Alignment.Center, 0.5f);
+        Assert.Equal(new[] { -0.875f, 0.625f }, digitCentres(halved));
     }
 
     private static float[] digitCentres(GameObject holder) => Play.digits(holder).Select(t => t.position.x).ToArray();

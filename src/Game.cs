@@ -42,7 +42,7 @@ public class Game : MonoBehaviour
 	public GameObject scoreStarsGo;
 	public GameObject scoreGo;
 	
-	// Menu panel numbers #1 
+	// Menu panel numbers
 	public GameObject menuRecordGo;		// new max score marked in the menu
 	
 	// Game panel numbers
@@ -171,7 +171,7 @@ public class Game : MonoBehaviour
 	private void setLanguage(Language ln)
 	{
 		language = ln;
-		string tmp = ln.ToString();
+		string code = ln.ToString();
 		
 		createKeyboard();
 		
@@ -179,7 +179,7 @@ public class Game : MonoBehaviour
 		foreach(GameObject go in languageObjects )
 		{
 			// Objects are matched by a name suffix equal to the enum name, "Pl" or "En".
-			if( go.name.EndsWith(tmp) )
+			if( go.name.EndsWith(code) )
 			{
 				go.SetActive(true);
 			}
@@ -305,7 +305,7 @@ public class Game : MonoBehaviour
 		Number.setValue( score, digitPrefab, scoreStarsGo, Number.Alignment.Left, 1 );
 	}
 	
-	// remember: it is called from callback Star->onStarFinish()
+	// remember: it is called back by Star when it lands
 	public void starFinish()
 	{
 		setStarsScore(starsScore + 1);
@@ -337,9 +337,9 @@ public class Game : MonoBehaviour
 		{
 			cursorGo.SetActive(true);
 			
-			// The 9-unit spacing matches the button grid used in drawLine.
-			cursorPosition.x = startButtonsX + 9 * letterNr - 0.3f;
-			cursorPosition.y = startButtonsY - 9 * lineNr - 2;
+			// The spacing matches the button grid used in drawLine.
+			cursorPosition.x = startButtonsX + BUTTON_SIZE * letterNr - 0.3f;
+			cursorPosition.y = startButtonsY - BUTTON_SIZE * lineNr - 2;
 			cursorGo.transform.position = cursorPosition;
 		}
 		else
@@ -455,7 +455,7 @@ public class Game : MonoBehaviour
 		for( int i=0; i<stars.Length; i++)
 		{
 			// Stars sit in column 5, just right of each line's buttons, one per line.
-			stars[i] = Instantiate(starPrefab, new Vector3(startButtonsX + 9 * 5, startButtonsY - 9 * i, 0), Quaternion.identity) as GameObject;
+			stars[i] = Instantiate(starPrefab, new Vector3(startButtonsX + BUTTON_SIZE * 5, startButtonsY - BUTTON_SIZE * i, 0), Quaternion.identity) as GameObject;
 			stars[i].transform.parent = starsHolder.transform;
 		}
 		
@@ -519,15 +519,15 @@ public class Game : MonoBehaviour
 		time -= Time.deltaTime;
 		if (time < 0)
 		{
-			GameObject tmp = Letters.createButton( Letters.ButtonColor.Gray, startButtonsX + 9 * buttonNr, startButtonsY - 9 * lineNr, 0, buttonPrefab );
-			tmp.transform.parent = buttonsHolder.transform;
-			buttons[buttonNr, lineNr] = tmp;
+			GameObject button = Letters.createButton( Letters.ButtonColor.Gray, startButtonsX + BUTTON_SIZE * buttonNr, startButtonsY - BUTTON_SIZE * lineNr, 0, buttonPrefab );
+			button.transform.parent = buttonsHolder.transform;
+			buttons[buttonNr, lineNr] = button;
 
 			// Automat draw next green letter
 			if( word[buttonNr] == letters[buttonNr] )
 			{
-				Letters.setButtonColor(tmp, Letters.ButtonColor.Green);
-				Letters.drawLetter( letters[buttonNr], startButtonsX + 9 * buttonNr, startButtonsY - 9 * lineNr, -2, letterPrefab, buttonsHolder.transform );
+				Letters.setButtonColor(button, Letters.ButtonColor.Green);
+				Letters.drawLetter( letters[buttonNr], startButtonsX + BUTTON_SIZE * buttonNr, startButtonsY - BUTTON_SIZE * lineNr, -2, letterPrefab, buttonsHolder.transform );
 			}
 			// Five buttons are drawn, one every BUTTON_DRAW_TIME. Input starts only after the
 			// fifth.
@@ -547,7 +547,7 @@ public class Game : MonoBehaviour
 	private void onLetter(char letter)
 	{
 		letters[letterNr] = letter;
-		Letters.drawLetter( letter, startButtonsX + 9 * letterNr, startButtonsY - 9 * lineNr, -2, letterPrefab, buttonsHolder.transform );
+		Letters.drawLetter( letter, startButtonsX + BUTTON_SIZE * letterNr, startButtonsY - BUTTON_SIZE * lineNr, -2, letterPrefab, buttonsHolder.transform );
 		
 		letterNr = getNextLetterNr(letterNr);
 		// When the last empty slot is filled, the line is checked at once, including when the
@@ -593,8 +593,7 @@ public class Game : MonoBehaviour
 				}
 				
 				// Set final color
-				GameObject tmp = buttons[letterNr, lineNr];
-				Letters.setButtonColor( tmp, color );
+				Letters.setButtonColor( buttons[letterNr, lineNr], color );
 				audio.PlayOneShot(audioShowButton);
 				
 				Letters.setButtonForeground( buttons[letterNr, lineNr], true );

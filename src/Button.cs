@@ -37,7 +37,7 @@ public class Button : MonoBehaviour
         Vector2 pos = Vector2.zero;
 		
 		// Only single-finger touches count; with two or more fingers no press or release is seen.
-		if ((UnityEngine.Input.touchCount == 1)) {
+		if (UnityEngine.Input.touchCount == 1) {
 			isTouchBegan = UnityEngine.Input.GetTouch(0).phase == TouchPhase.Began;
 			if (isTouchBegan)
 				pos = UnityEngine.Input.GetTouch (0).position;

@@ -50,17 +50,16 @@ public class Number
         else if( alignment == Alignment.Right ) {
             x -= width;
         }
-        Vector3 scale1;
-        scale1 = new Vector3();
+        Vector3 position = new Vector3();
         for( int i = digitsCount; i >= 0; i-- ) {
             int digit = digits[i];
             GameObject digitGo = createDigitGo( digit, digitPrefab, parentGo );
             digitGo.transform.localScale = new Vector3( digitGo.transform.localScale.x * scale, digitGo.transform.localScale.y * scale, 1 );
             // Each digit is centred half its width past x, then x moves on by that width.
-            scale1.x = x + digitGo.transform.localScale.x / 2;
-            scale1.y = 0;
-            scale1.z = 0;
-            digitGo.transform.localPosition = scale1;
+            position.x = x + digitGo.transform.localScale.x / 2;
+            position.y = 0;
+            position.z = 0;
+            digitGo.transform.localPosition = position;
             x += digitGo.transform.localScale.x;
         }
     }

@@ -75,8 +75,7 @@ public class Preferences
 
     public static float GetFloat(string key)
     {
-        float result = PlayerPrefs.GetFloat( key );
-        return result;
+        return PlayerPrefs.GetFloat( key );
     }
 
     public static void SetFloat(string key, float value)
